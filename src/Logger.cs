@@ -18,15 +18,13 @@ namespace Lordalix.Logging
     {
         public static void ConfigureFileAppender(string logFile, Level level)
         {
-            IAppender fileAppender = GetFileAppender(logFile, level);
-            BasicConfigurator.Configure(fileAppender);
+            BasicConfigurator.Configure(GetFileAppender(logFile, level));
             ((Hierarchy)LogManager.GetRepository()).Root.Level = Level.All;
         }
 
         public static void ConfigureNullAppender()
         {
-            IAppender fileAppender = GetNullAppender();
-            BasicConfigurator.Configure(fileAppender);
+            BasicConfigurator.Configure(GetNullAppender());
             ((Hierarchy)LogManager.GetRepository()).Root.Level = Level.All;
         }
 
