@@ -62,14 +62,13 @@ namespace Lordalix.Logging
 
         public Logger(string path, bool loglevel)
         {
-            Level level = (loglevel ? Level.Debug : Level.Error);
             if (path == null)
             {
                 LoggerClass.ConfigureNullAppender();
             }
             else
             {
-                LoggerClass.ConfigureFileAppender(path, level);
+                LoggerClass.ConfigureFileAppender(path, loglevel ? Level.Debug : Level.Error);
             }
         }
 
